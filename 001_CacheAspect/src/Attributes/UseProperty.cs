@@ -1,0 +1,21 @@
+namespace CacheAspect.Attributes
+{
+    using System;
+
+    /// <summary>
+    /// Uses the value of the property for caching key.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public class UseProperty : Attribute
+    {
+        /// <summary>
+        /// Only this constructor sets the value, so it holds the name passed to the attribute.
+        /// </summary>
+        private string _parameterValue = "";
+
+        public UseProperty(string parameterValue)
+        {
+            this._parameterValue = parameterValue;
+        }
+    }
+}
