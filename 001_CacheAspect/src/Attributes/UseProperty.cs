@@ -17,5 +17,13 @@ namespace CacheAspect.Attributes
         {
             this._parameterValue = parameterValue;
         }
+
+        /// <summary>
+        /// The name of the property whose value makes the caching key.
+        /// </summary>
+        public string ParameterValue
+        {
+            get { return this._parameterValue; }
+        }
     }
 }
