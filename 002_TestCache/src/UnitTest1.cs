@@ -64,7 +64,9 @@ namespace TestCache
         public void GetValueIgnoresTheCaseOfTheName()
         {
             var user = new User { FirstName = "Ann" };
-            Assert.AreEqual("Ann", new ObjectPropertyReflectHelper().GetValue(user, "firstname"));
+            var helper = new ObjectPropertyReflectHelper();
+            Assert.AreEqual("Ann", helper.GetValue(user, "firstname"));
+            Assert.ThrowsExactly<System.NullReferenceException>(() => helper.GetValue(user, "Age"));
         }
     }
 

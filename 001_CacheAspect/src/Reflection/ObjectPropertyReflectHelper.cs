@@ -46,7 +46,7 @@ namespace CacheAspect.Reflection
             var props = t.GetProperties();
             for (var i = 0; i < props.Length; i++)
             {
-                prop = properties[props[i].Name];
+                prop = string.Equals(props[i].Name, name, StringComparison.OrdinalIgnoreCase) ? properties[props[i].Name] : null;
 
                 if (prop != null)
                     return prop;
