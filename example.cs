@@ -1,4 +1,4 @@
-#:project 001_CacheAspect/CacheAspect.csproj
+#:project CacheAspect/CacheAspect.csproj
 using System;
 using CacheAspect.Attributes;
 using CacheAspect.Attributes.Cache;
