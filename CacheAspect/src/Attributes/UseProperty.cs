@@ -11,19 +11,19 @@ namespace CacheAspect.Attributes
         /// <summary>
         /// Only this constructor sets the value, so it holds the name passed to the attribute.
         /// </summary>
-        private string _parameterValue = "";
+        private string _propertyName = "";
 
-        public UseProperty(string parameterValue)
+        public UseProperty(string propertyName)
         {
-            this._parameterValue = parameterValue;
+            this._propertyName = propertyName;
         }
 
         /// <summary>
         /// The name of the property whose value makes the caching key.
         /// </summary>
-        public string ParameterValue
+        public string PropertyName
         {
-            get { return this._parameterValue; }
+            get { return this._propertyName; }
         }
     }
 }

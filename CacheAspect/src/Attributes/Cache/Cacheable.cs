@@ -71,7 +71,7 @@ namespace CacheAspect.Attributes.Cache
                 if (this._settings == CacheSettings.UseId)
                     key.Append('_').Append(ReflectHelper.GetValue(arguments[i], "Id"));
                 else if (this._settings == CacheSettings.UseProperty && useProperty != null)
-                    key.Append('_').Append(ReflectHelper.GetValue(arguments[i], useProperty.ParameterValue));
+                    key.Append('_').Append(ReflectHelper.GetValue(arguments[i], useProperty.PropertyName));
                 else if (parameters[i].GetCustomAttribute<Ignore>() == null)
                     key.Append('_').Append(arguments[i]);
             }
