@@ -7,10 +7,10 @@ using CacheAspect.Reflection;
 namespace TestCache
 {
     [TestClass]
-    public class UnitTest1
+    public class CacheableTests
     {
         [TestMethod]
-        public void TestMethod1()
+        public void GetAllUsersReturnsTheStoredList()
         {
             var repository = new UserRepository();
             Assert.AreSame(repository.GetAllUsers(), repository.GetAllUsers());
